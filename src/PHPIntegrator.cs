@@ -1,0 +1,15 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// <para>Integrates Unity with PHP.</para>
+/// </summary>
+[System.Serializable]
+public class PHPIntegrator : MonoBehaviour
+{
+    /// <summary>
+    /// Stores a reference to the PHPIntegrator
+    /// </summary>
+    [System.NonSerialized]
+    public static PHPIntegrator instance;
+}
