@@ -273,11 +273,10 @@ public partial class GroundController : MonoBehaviour
     	// Horizontal step along ballAngle: cos goes to x and sin goes to z.
     	var distanceCovered = Mathf.Cos(ballAngle * DEG2RAD) * horizontalSpeed * Time.deltaTime;
     	var distanceCoveredZ = Mathf.Sin(ballAngle * DEG2RAD) * horizontalSpeed * Time.deltaTime;
-    	// Height comes from the arc phase: y = ballRadius - sin(ballProjectileAngle) *
-    	// ballProjectileHeight. With phase 90, height 2 and radius 0.1, y = -1.9.
-    	var height = Mathf.Sin(ballProjectileAngle * DEG2RAD) * ballProjectileHeight - ballRadius;
+    	// Height comes from the arc phase: y = sin(ballProjectileAngle) * ballProjectileHeight +
+    	// ballRadius. With phase 90, height 2 and radius 0.1, y = 2.1.
+    	var height = Mathf.Sin(ballProjectileAngle * DEG2RAD) * ballProjectileHeight + ballRadius;
     	
-      	height = -height;
     	ballTransform.position = new Vector3(ballTransform.position.x, height, ballTransform.position.z);
     	ballTransform.position = new Vector3(ballTransform.position.x + distanceCovered, ballTransform.position.y, ballTransform.position.z);
     	ballTransform.position = new Vector3(ballTransform.position.x, ballTransform.position.y, ballTransform.position.z + distanceCoveredZ);

@@ -13,6 +13,8 @@ public class GroundControllerTests
 	{
 		controller.ballAngle = 300;
 		controller.ballProjectileAngle = 90;
+		controller.ballProjectileHeight = 2;
+		controller.ballRadius = 0.1f;
 		controller.ballOnboundaryLine = true;
 		controller.Start();
 		Vector3 start = controller.ball.transform.position;
@@ -21,6 +23,8 @@ public class GroundControllerTests
 		// 20 m/s for 0.02 s along 300 degrees.
 		Assert.Equal(start.x + 0.2f, ball.x, 3);
 		Assert.Equal(start.z - 0.3464f, ball.z, 3);
+		// The top of the arc: sin(90) * 2 + 0.1.
+		Assert.Equal(2.1f, ball.y, 3);
 		Assert.Equal(90 + 180 * 0.02f, controller.ballProjectileAngle, 3);
 		Assert.Equal(ball, controller.ballRayCastReferenceGOTransform.position);
 		Assert.Equal(150, controller.ballRayCastReferenceGOTransform.eulerAngles.y, 2);
