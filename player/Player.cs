@@ -94,6 +94,7 @@ public static class Player
 	public static void Main(string[] args)
 	{
 		GroundController controller = BuildScene();
+		Console.WriteLine("PHPIntegrator.instance is the scene's integrator: " + (PHPIntegrator.instance == controller.gameObject.GetComponent<PHPIntegrator>()));
 		foreach (string arg in args)
 			Inspect(controller, arg);
 		controller.Start();

@@ -12,4 +12,12 @@ public class PHPIntegrator : MonoBehaviour
     /// </summary>
     [System.NonSerialized]
     public static PHPIntegrator instance;
+
+    /// <summary>
+    /// Unity calls this as the component wakes, so instance is set before any script's Start.
+    /// </summary>
+    public virtual void Awake()
+    {
+        instance = this;
+    }
 }

@@ -173,4 +173,11 @@ public class GroundControllerTests
 		Assert.Equal(0, controller.AngleBetweenTwoVector3(new Vector3(0, 0, 0), new Vector3(2, 0, 0)), 3);
 		Assert.Equal(180, controller.AngleBetweenTwoVector3(new Vector3(0, 0, 0), new Vector3(-2, 0, 0)), 3);
 	}
+
+	[Fact]
+	public void IntegratorStoresItselfAsItWakes()
+	{
+		Assert.NotNull(PHPIntegrator.instance);
+		Assert.Same(controller.gameObject.GetComponent<PHPIntegrator>(), PHPIntegrator.instance);
+	}
 }
