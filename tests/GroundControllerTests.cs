@@ -107,7 +107,7 @@ public class GroundControllerTests
 		point.position = new Vector3(0, 0, -2);
 		Player.RunFrame(controller, "ballStatus=shotSuccess ballAngle=90 ballProjectileAngle=0");
 		Assert.InRange(point.position.z, -3f, -2.001f);
-		while (Math.Abs(point.position.z - controller.ball.transform.position.z) > 0.001f && Time.time < 100)
+		for (int i = 0; i < 100 && Math.Abs(point.position.z - controller.ball.transform.position.z) > 0.001f; i++)
 			Player.RunFrame(controller, "");
 		Assert.Equal(controller.ball.transform.position.x, point.position.x);
 		Assert.Equal(0, point.position.y);
@@ -123,7 +123,7 @@ public class GroundControllerTests
 		Player.RunFrame(controller, "ballStatus=shotSuccess ballAngle=90 ballProjectileAngle=0 ballProjectileHeight=0.5");
 		Assert.Equal("run", controller.fielder10Action);
 		Assert.True(controller.fielder10.transform.position.z < 7);
-		while (controller.fielder10Action == "run" && Time.time < 100)
+		for (int i = 0; i < 100 && controller.fielder10Action == "run"; i++)
 			Player.RunFrame(controller, "");
 		Assert.Equal("pickupAttempt", controller.fielder10Action);
 		Assert.True(controller.DistanceBetweenTwoVector2(controller.fielder10, controller.ball) < 0.85f);
