@@ -17,11 +17,11 @@ public partial class GroundController : MonoBehaviour
 	    // distance2Travel is how long the ball needs to reach the fielder. If the fielder needs 2
 	    // s and the ball needs 1 s, the point moves at 0.5 units per second.
 	    var distance2Run = DistanceBetweenTwoGameObjects(fielderGO, go); 
-	    // When the fielder already stands on the chase point, point2Run is 0 and the ratio that
-	    // follows is not finite.
+	    // When the fielder already stands on the chase point, point2Run is 0: the point then holds
+	    // still and he waits there for the ball.
 	    var point2Run = distance2Run / fielderSpeed;
 	    var distance2Travel = DistanceBetweenTwoGameObjects(ball, fielderGO) / horizontalSpeed;
-	    var ball2PointSpeed = distance2Travel / point2Run;
+	    var ball2PointSpeed = point2Run > 0 ? distance2Travel / point2Run : 0;
 	    float x;
 	    float z;                    
 	    // The step is subtracted below, so the point moves against the ballAngle direction given

@@ -113,6 +113,11 @@ public class GroundControllerTests
 		Assert.Equal(0, point.position.y);
 		Player.RunFrame(controller, "");
 		Assert.Equal(controller.ball.transform.position.z, point.position.z);
+		// A fielder who stands on his chase point waits there for the ball.
+		controller.fielder[1].transform.position = controller.fielderChasePoint[1].transform.position;
+		Vector3 reached = controller.fielderChasePoint[1].transform.position;
+		Player.RunFrame(controller, "");
+		Assert.Equal(reached, controller.fielderChasePoint[1].transform.position);
 	}
 
 	[Fact]
