@@ -8,15 +8,14 @@ public partial class GroundController : MonoBehaviour
 	/// Each call moves this fielder's chase point one frame's step along the ball's heading, so it
 	/// has to run every frame while the ball is live.
 	/// </summary>
-	public virtual void setChasePoint(int val)
+	public virtual void setChasePoint(int fielderIndex)
 	{
-	    GameObject go = null;
-	    GameObject fielderGO = (GameObject) fielder[val];
-	    go = (GameObject) fielderChasePoint[val];
+	    GameObject fielderGO = fielder[fielderIndex];
+	    GameObject chasePointGO = fielderChasePoint[fielderIndex];
 	    // Time ratio: point2Run is how long the fielder needs to reach the chase point, and
 	    // distance2Travel is how long the ball needs to reach the fielder. If the fielder needs 2
 	    // s and the ball needs 1 s, the point moves at 0.5 units per second.
-	    var distance2Run = DistanceBetweenTwoGameObjects(fielderGO, go); 
+	    var distance2Run = DistanceBetweenTwoGameObjects(fielderGO, chasePointGO); 
 	    // When the fielder already stands on the chase point, point2Run is 0: the point then holds
 	    // still and he waits there for the ball.
 	    var point2Run = distance2Run / fielderSpeed;
@@ -30,15 +29,15 @@ public partial class GroundController : MonoBehaviour
 	    z = Mathf.Sin(ballAngle * DEG2RAD) * (ball2PointSpeed * Time.deltaTime);
 	    // Within 1 unit the point snaps onto the ball's x and z, keeping its own height, so it
 	    // lands on the ball instead of stepping past it.
-	    if (DistanceBetweenTwoGameObjects(go, ball) > 1)
+	    if (DistanceBetweenTwoGameObjects(chasePointGO, ball) > 1)
 	    {
-	      go.transform.position = new Vector3(go.transform.position.x - x, go.transform.position.y, go.transform.position.z);
-	      go.transform.position = new Vector3(go.transform.position.x, go.transform.position.y, go.transform.position.z - z);
+	      chasePointGO.transform.position = new Vector3(chasePointGO.transform.position.x - x, chasePointGO.transform.position.y, chasePointGO.transform.position.z);
+	      chasePointGO.transform.position = new Vector3(chasePointGO.transform.position.x, chasePointGO.transform.position.y, chasePointGO.transform.position.z - z);
 	    }
 	    else
 	    {
-	      go.transform.position = new Vector3(ball.transform.position.x, go.transform.position.y, go.transform.position.z);
-	      go.transform.position = new Vector3(go.transform.position.x, go.transform.position.y, ball.transform.position.z);
+	      chasePointGO.transform.position = new Vector3(ball.transform.position.x, chasePointGO.transform.position.y, chasePointGO.transform.position.z);
+	      chasePointGO.transform.position = new Vector3(chasePointGO.transform.position.x, chasePointGO.transform.position.y, ball.transform.position.z);
 	    }
   	}
 	//_____________________________________________________________________
