@@ -12,15 +12,15 @@ public partial class GroundController : MonoBehaviour
 	{
 	    GameObject fielderGO = fielder[fielderIndex];
 	    GameObject chasePointGO = fielderChasePoint[fielderIndex];
-	    // Time ratio: point2Run is how long the fielder needs to reach the chase point, and
-	    // distance2Travel is how long the ball needs to reach the fielder. If the fielder needs 2
+	    // Time ratio: time2Run is how long the fielder needs to reach the chase point, and
+	    // time2Travel is how long the ball needs to reach the fielder. If the fielder needs 2
 	    // s and the ball needs 1 s, the point moves at 0.5 units per second.
 	    var distance2Run = DistanceBetweenTwoGameObjects(fielderGO, chasePointGO); 
-	    // When the fielder already stands on the chase point, point2Run is 0: the point then holds
+	    // When the fielder already stands on the chase point, time2Run is 0: the point then holds
 	    // still and he waits there for the ball.
-	    var point2Run = distance2Run / fielderSpeed;
-	    var distance2Travel = DistanceBetweenTwoGameObjects(ball, fielderGO) / horizontalSpeed;
-	    var ball2PointSpeed = point2Run > 0 ? distance2Travel / point2Run : 0;
+	    var time2Run = distance2Run / fielderSpeed;
+	    var time2Travel = DistanceBetweenTwoGameObjects(ball, fielderGO) / horizontalSpeed;
+	    var ball2PointSpeed = time2Run > 0 ? time2Travel / time2Run : 0;
 	    float x;
 	    float z;                    
 	    // The step is subtracted below, so the point moves against the ballAngle direction given
@@ -110,12 +110,12 @@ public partial class GroundController : MonoBehaviour
       		}
       		else if (currentBatsmanHand == "left")
       		{
-        		float x1;
-        		float z1;
-        		x1 = UnityEngine.Random.Range(LHBatsmanMaxBowlLimitGO.transform.position.x, LHBatsmanMinBowlLimitGO.transform.position.x);
-        		bowlingSpotGO.transform.position = new Vector3(x1, bowlingSpotGO.transform.position.y, bowlingSpotGO.transform.position.z);
-        		z1 = UnityEngine.Random.Range(LHBatsmanMaxBowlLimitGO.transform.position.z, LHBatsmanMinBowlLimitGO.transform.position.z);
-        		bowlingSpotGO.transform.position = new Vector3(bowlingSpotGO.transform.position.x, bowlingSpotGO.transform.position.y, z1);
+        		float x;
+        		float z;
+        		x = UnityEngine.Random.Range(LHBatsmanMaxBowlLimitGO.transform.position.x, LHBatsmanMinBowlLimitGO.transform.position.x);
+        		bowlingSpotGO.transform.position = new Vector3(x, bowlingSpotGO.transform.position.y, bowlingSpotGO.transform.position.z);
+        		z = UnityEngine.Random.Range(LHBatsmanMaxBowlLimitGO.transform.position.z, LHBatsmanMinBowlLimitGO.transform.position.z);
+        		bowlingSpotGO.transform.position = new Vector3(bowlingSpotGO.transform.position.x, bowlingSpotGO.transform.position.y, z);
       		}
     	}
     	else if (bowlingBy == "user")
@@ -172,10 +172,10 @@ public partial class GroundController : MonoBehaviour
 			            // by 0. A press exactly at screen (0,0) is also read as a new drag.
 			            if (prevMousePos.x == 0 && prevMousePos.y == 0)
 			              	prevMousePos = UnityEngine.Input.mousePosition; //Assign the mouse initial pos to 'prevMousePos'
-			            var sensitivity = new Vector2(UnityEngine.Input.mousePosition.x - prevMousePos.x, UnityEngine.Input.mousePosition.y - prevMousePos.y);
+			            var mouseDeltaPosition = new Vector2(UnityEngine.Input.mousePosition.x - prevMousePos.x, UnityEngine.Input.mousePosition.y - prevMousePos.y);
 			            prevMousePos = UnityEngine.Input.mousePosition;
 			            // 0.02 world units per pixel of mouse motion on both axes.
-			            bowlingSpotGO.transform.position = bowlingSpotGO.transform.position + new Vector3(sensitivity.x * 0.02f, 0, sensitivity.y * 0.02f);
+			            bowlingSpotGO.transform.position = bowlingSpotGO.transform.position + new Vector3(mouseDeltaPosition.x * 0.02f, 0, mouseDeltaPosition.y * 0.02f);
 			            if (bowlingSpotGO.transform.position.x < userBowlingMinLimit.transform.position.x)
 			              bowlingSpotGO.transform.position = new Vector3(userBowlingMinLimit.transform.position.x, bowlingSpotGO.transform.position.y, bowlingSpotGO.transform.position.z);
 			            if (bowlingSpotGO.transform.position.x > userBowlingMaxLimit.transform.position.x)
@@ -270,14 +270,14 @@ public partial class GroundController : MonoBehaviour
   	public virtual void BallMovement()
   	{
     	// Horizontal step along ballAngle: cos goes to x and sin goes to z.
-    	var distanceCovered = Mathf.Cos(ballAngle * DEG2RAD) * horizontalSpeed * Time.deltaTime;
+    	var distanceCoveredX = Mathf.Cos(ballAngle * DEG2RAD) * horizontalSpeed * Time.deltaTime;
     	var distanceCoveredZ = Mathf.Sin(ballAngle * DEG2RAD) * horizontalSpeed * Time.deltaTime;
     	// Height comes from the arc phase: y = sin(ballProjectileAngle) * ballProjectileHeight +
     	// ballRadius. With phase 90, height 2 and radius 0.1, y = 2.1.
     	var height = Mathf.Sin(ballProjectileAngle * DEG2RAD) * ballProjectileHeight + ballRadius;
     	
     	ballTransform.position = new Vector3(ballTransform.position.x, height, ballTransform.position.z);
-    	ballTransform.position = new Vector3(ballTransform.position.x + distanceCovered, ballTransform.position.y, ballTransform.position.z);
+    	ballTransform.position = new Vector3(ballTransform.position.x + distanceCoveredX, ballTransform.position.y, ballTransform.position.z);
     	ballTransform.position = new Vector3(ballTransform.position.x, ballTransform.position.y, ballTransform.position.z + distanceCoveredZ);
     	// The arc phase advances by frame time, so the arc lasts the same time at any frame rate.
     	ballProjectileAngle = ballProjectileAngle + ballProjectileAnglePerSecond * Time.deltaTime;    
