@@ -32,7 +32,6 @@ public static class Player
 		controller.fielder10 = Place("Bowler", 0, 0, 7);
 		controller.fielder10Ball = Place("BowlerBall", 0.3f, 1.5f, 7);
 		controller.fielder10Ball.renderer.enabled = false;
-		controller.stump1 = Place("Stump1", 0, 0, -10);
 		controller.wicketKeeper = Place("WicketKeeper", 0.5f, 0, -13);
 		controller.fielder = new GameObject[] { Place("Point", 15, 0, -5), Place("MidOn", 12, 0, 4), Place("LongOn", 6, 0, 45) };
 		controller.fielderChasePoint = new GameObject[] { Place("PointChasePoint", 10, 0, -8), Place("MidOnChasePoint", 2, 0, 8), Place("LongOnChasePoint", 0, 0, 40) };

@@ -330,8 +330,6 @@ public partial class GroundController : MonoBehaviour
 				}
 				else if (fielder10Action == "pickupAttempt")
 				{
-				      float pickupFrame = 16;
-				      var pickupTime = pickupFrame / animationFPS;
 				      fielder10Action = "pickedup";
 				      fielder10Ball.renderer.enabled = true;
 				      fielder10.animation["lowCatch"].speed = 1;
@@ -362,7 +360,6 @@ public partial class GroundController : MonoBehaviour
     		// Has an effect only after a pickup. In any other state nothing happens.
     		if (fielder10Action == "pickedup")
     		{
-	    		var fielder10Angle = AngleBetweenTwoGameObjects(fielder10, stump1);
 		    	fielder10.animation.CrossFade("throw", 0.3f);
 		    	fielder10Action = "throw";
 	    	}

@@ -16,7 +16,6 @@ public partial class GroundController : MonoBehaviour
 	// The ball in the bowler's hand, shown once he has picked the ball up.
 	public GameObject fielder10Ball;
 	public GameObject wicketKeeper;
-	public GameObject stump1;
 	// The markers that bound the computer's bowling spot for each batsman's hand.
 	public GameObject RHBatsmanMaxBowlLimitGO;
 	public GameObject RHBatsmanMinBowlLimitGO;
@@ -55,7 +54,6 @@ public partial class GroundController : MonoBehaviour
 	public float ballRadius = 0.036f;
 	public float ballSpinningSpeedInX = 0;
 	public float ballSpinningSpeedInZ = 0;
-	public float animationFPS = 30;
 	public float fielderThrowElapsedTime = 0;
 	public float wicketKeeperAdjacentLength;
 	public float wicketKeeperThetaBtwAdjAndHyp;

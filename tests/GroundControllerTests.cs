@@ -167,7 +167,7 @@ public class GroundControllerTests
 	[Fact]
 	public void HelpersMeasureFromTheFirstObjectTowardTheSecond()
 	{
-		GameObject a = controller.stump1;
+		GameObject a = controller.fielder10;
 		GameObject b = controller.wicketKeeper;
 		a.transform.position = new Vector3(1, 0, 1);
 		b.transform.position = new Vector3(1, 3, 5);
